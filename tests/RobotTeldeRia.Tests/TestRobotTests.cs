@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace RobotTeldeRia.Tests
+{
+    public class TestRobotTests
+    {
+        static List<List<BlockType>> Load(string text)
+        {
+            string fileName = Path.GetTempFileName();
+            File.WriteAllText(fileName, text);
+            return TestRobot.LoadMapFromFile(fileName);
+        }
+
+        static string Rows(List<List<BlockType>> map)
+        {
+            return string.Join("/", map.Select(row => new string(row.Select(block => (char)block).ToArray())));
+        }
+
+        [Theory]
+        [InlineData("XSMX")]
+        [InlineData("XSMM-X")]
+        public void BlockBeforeStoneOrBlockIsNotPushedAndMoveThrows(string row)
+        {
+            var robot = new TestRobot(Load(row));
+
+            var exception = Assert.Throws<TestRobotException>(() => robot.Move(DirectionType.Right));
+
+            Assert.Equal("Can't move Right", exception.Message);
+            Assert.Equal(row, Rows(robot.Map));
+        }
+
+        [Fact]
+        public void CharacterThatIsNoDirectionMovesNothing()
+        {
+            var robot = new TestRobot(Load("XS--X"));
+
+            robot.Move((DirectionType)'\n');
+            Assert.Equal("XS--X", Rows(robot.Map));
+
+            robot.Move(DirectionType.Right);
+            Assert.Equal("XSo-X", Rows(robot.Map));
+        }
+
+        [Fact]
+        public void LoadSkipsCarriageReturnsSpacesAndBlankLinesAndKeepsRowLengths()
+        {
+            var map = Load("X X X\r\n\r\n\nXS-MF\r\n");
+
+            Assert.Equal("XXX/XS-MF", Rows(map));
+        }
+    }
+}

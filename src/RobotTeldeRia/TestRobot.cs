@@ -166,14 +166,14 @@ namespace RobotTeldeRia
             }
             // A block is pushed only onto a Free cell. A block that could not be pushed is still
             // in the next cell, and the check below rejects the move.
-            if (m_map[nextY][nextX] == BlockType.Moveble && m_map[movebleY][movebleX] == BlockType.Free)
+            if (GetBlock(nextY, nextX) == BlockType.Moveble && GetBlock(movebleY, movebleX) == BlockType.Free)
             {
                 m_map[movebleY][movebleX] = BlockType.Moveble;
                 m_map[nextY][nextX] = BlockType.Free;
             }
             // This check must follow the push so that a pushed block no longer counts as an
             // obstacle.
-            if (m_map[nextY][nextX] == BlockType.Moveble || m_map[nextY][nextX] == BlockType.Stone)
+            if (GetBlock(nextY, nextX) == BlockType.Moveble || GetBlock(nextY, nextX) == BlockType.Stone)
             {
                 throw new TestRobotException("Can't move " + direction);
             }
@@ -185,6 +185,16 @@ namespace RobotTeldeRia
             y = nextY;
             if (m_map[y][x] != BlockType.Start && m_map[y][x] != BlockType.Finish)
                 m_map[y][x] = BlockType.HereIam;
+        }
+        /// <summary>
+        /// Cells outside the map or past the end of a shorter row count as Stone, so a move there,
+        /// or any move on a map without Start, is blocked.
+        /// </summary>
+        private BlockType GetBlock(int row, int col)
+        {
+            if (row < 0 || row >= m_map.Count || col < 0 || col >= m_map[row].Count)
+                return BlockType.Stone;
+            return m_map[row][col];
         }
         /// <summary>
         /// проверка на конец

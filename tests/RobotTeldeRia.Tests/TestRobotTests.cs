@@ -32,6 +32,20 @@ namespace RobotTeldeRia.Tests
             Assert.Equal(row, Rows(robot.Map));
         }
 
+        [Theory]
+        [InlineData("S-F", DirectionType.Left)]
+        [InlineData("-SM", DirectionType.Right)]
+        [InlineData("--F", DirectionType.Right)]
+        public void MoveOffTheMapPushOffTheMapOrMoveWithoutStartThrows(string row, DirectionType direction)
+        {
+            var robot = new TestRobot(Load(row));
+
+            var exception = Assert.Throws<TestRobotException>(() => robot.Move(direction));
+
+            Assert.Equal("Can't move " + direction, exception.Message);
+            Assert.Equal(row, Rows(robot.Map));
+        }
+
         [Fact]
         public void CharacterThatIsNoDirectionMovesNothing()
         {

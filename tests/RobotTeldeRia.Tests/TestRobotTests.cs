@@ -20,23 +20,12 @@ namespace RobotTeldeRia.Tests
         }
 
         [Theory]
-        [InlineData("XSMX")]
-        [InlineData("XSMM-X")]
-        public void BlockBeforeStoneOrBlockIsNotPushedAndMoveThrows(string row)
-        {
-            var robot = new TestRobot(Load(row));
-
-            var exception = Assert.Throws<TestRobotException>(() => robot.Move(DirectionType.Right));
-
-            Assert.Equal("Can't move Right", exception.Message);
-            Assert.Equal(row, Rows(robot.Map));
-        }
-
-        [Theory]
+        [InlineData("XSMX", DirectionType.Right)]
+        [InlineData("XSMM-X", DirectionType.Right)]
         [InlineData("S-F", DirectionType.Left)]
         [InlineData("-SM", DirectionType.Right)]
         [InlineData("--F", DirectionType.Right)]
-        public void MoveOffTheMapPushOffTheMapOrMoveWithoutStartThrows(string row, DirectionType direction)
+        public void BlockedPushMoveOffTheMapOrMoveWithoutStartThrowsAndChangesNothing(string row, DirectionType direction)
         {
             var robot = new TestRobot(Load(row));
 

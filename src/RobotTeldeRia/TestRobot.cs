@@ -93,11 +93,11 @@ namespace RobotTeldeRia
                     case (BlockType)'\n':
                         IsFirst = true;
                         break;
-                    case (BlockType)BlockType.Moveble:
-                    case (BlockType)BlockType.Start:
-                    case (BlockType)BlockType.Finish:
-                    case (BlockType)BlockType.Stone:
-                    case (BlockType)BlockType.Free:
+                    case BlockType.Moveble:
+                    case BlockType.Start:
+                    case BlockType.Finish:
+                    case BlockType.Stone:
+                    case BlockType.Free:
                         if (IsFirst)
                         {
                             map.Add(new List<BlockType>());

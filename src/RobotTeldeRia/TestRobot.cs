@@ -84,11 +84,10 @@ namespace RobotTeldeRia
             // ReadByte returns -1 at end of file, which ends the loop.
             while ((curByte = fileStream.ReadByte()) >= 0)
             {
-                char block = (char)curByte;
                 // Characters that are not map letters or newline, such as '\r' or spaces, are
                 // skipped. A new row starts only at the first map letter after a newline, so blank
                 // lines add no row, and rows may differ in length.
-                switch ((BlockType)block)
+                switch ((BlockType)curByte)
                 {
                     case (BlockType)'\n':
                         IsFirst = true;
